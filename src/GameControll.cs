@@ -42,7 +42,7 @@ public class GameControll : MonoBehaviour
         HelpButton.OnClick += HelpButton_Click;
         Again.OnClick += Again_Click;
         BackTitle.OnClick += BackTitle_Click;
-        share.OnClick += Share_Click;
+        share.OnClick += share_Click;
     }
 	public static bool
             GameStart = false;

@@ -20,7 +20,8 @@ namespace UnityEngine
         static HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
 
         /// <summary>
-        /// Destroys every object not kept by DontDestroyOnLoad, builds the scene, then wakes it.
+        /// Application.LoadLevel's scene is loaded when the next frame begins, after the frame that
+        /// asked for it. Load destroys every object not kept by DontDestroyOnLoad, builds the scene, then wakes it.
         /// </summary>
         public static void Load(string name)
         {
@@ -40,6 +41,12 @@ namespace UnityEngine
 
         public static void Frame(float seconds)
         {
+            if (pendingLevel != null)
+            {
+                string level = pendingLevel;
+                pendingLevel = null;
+                Load(level);
+            }
             Time.deltaTime = seconds * Time.timeScale;
             Triggers();
             foreach (MonoBehaviour b in Live())
@@ -51,12 +58,6 @@ namespace UnityEngine
                 if (b.started && b.gameObject.activeInHierarchy) b.Send("Update");
             }
             foreach (MonoBehaviour b in Live()) b.Tick();
-            if (pendingLevel != null)
-            {
-                string level = pendingLevel;
-                pendingLevel = null;
-                Load(level);
-            }
         }
 
         static List<MonoBehaviour> Live()
@@ -216,7 +217,7 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return Engine.objects.Where(o => o.transform.IsUnder(transform) && o.activeInHierarchy)
+            return Engine.objects.Where(o => o.transform.IsUnder(transform))
                 .OrderBy(o => o == gameObject ? 0 : 1).SelectMany(o => o.components.OfType<T>()).FirstOrDefault();
         }
 
