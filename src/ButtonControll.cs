@@ -90,9 +90,9 @@ public class ButtonControll : MonoBehaviour
             }
         }
         
-        // Applied every frame once the score reaches 100, so any other speed set elsewhere is
-        // replaced by 15 on the next frame.
-        if (Grade >= 100)
+        // Applied every frame once the score reaches 100 while the car is alive and not invincible,
+        // so a crash keeps speed 0 and a star or revive keeps its own speeds until it ends.
+        if (Grade >= 100 && CarControll.IsDie == false && CarControll.IsUnMatched == false)
         {
             BackGround.Speed = 15;
         }

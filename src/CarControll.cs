@@ -34,7 +34,7 @@ public class CarControll : MonoBehaviour
 	public AudioClip HitMusic;
     
 	public AudioClip fallMusic;
-    void OnAwake()
+    void Awake()
     {
         
 			iTween.ScaleTo(nullgameobject.gameObject,new Vector3(2f,2f,0),1f);
@@ -250,6 +250,7 @@ public class CarControll : MonoBehaviour
     }
     IEnumerator luohaifuhuo()
     {
+        fuhuoBG.gameObject.SetActive(false);
         PlayerPrefs.SetInt("NumGold", PlayerPrefs.GetInt("NumGold") - 100);
         GetComponent<PolygonCollider2D>().isTrigger = true;
         numgold -= 100;
@@ -261,7 +262,6 @@ public class CarControll : MonoBehaviour
         car.gameObject.SetActive(true);
         yield return new WaitForSeconds(0.3f);
         
-        fuhuoBG.gameObject.SetActive(false);
         BackGround.Speed = 10;
         IsDie = false;
     }

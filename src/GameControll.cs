@@ -68,7 +68,7 @@ public class GameControll : MonoBehaviour
         {
             iTween.MoveTo(HelpBG.gameObject, new Vector3(0, 19, -8), 0.2f);
             help.GetComponent<BoxCollider>().isTrigger = true;
-            isHelp = true;
+            isHelp = false;
         }
 
         // Re-applied every frame, so the mute icon stays correct after a scene reload.

@@ -121,7 +121,7 @@ public class GameTests
     }
 
     [Fact]
-    public void DistanceCountsUpSpeedIs15From100AndGrassTurnsToSeaAt200()
+    public void DistanceCountsUpSpeedIs15From100UnlessBoostedOrDeadAndGrassTurnsToSeaAt200()
     {
         Play();
         Do("wait 1");
@@ -136,6 +136,14 @@ public class GameTests
         Assert.Equal(ButtonControll.Grade + "m", Text("distance"));
         Assert.Equal("leftsea", Sprite("leftgrass"));
         Assert.Equal("rightsea", Sprite("rightgrass"));
+        Get<StarManager>().StarPretab.Spawn(new Vector3(0, 0, -1));
+        Do("wait 1.5");
+        Assert.Equal(25, BackGround.Speed);
+        Do("wait 3");
+        Assert.Equal(15, BackGround.Speed);
+        Crash();
+        Do("wait 1");
+        Assert.Equal(0, BackGround.Speed);
     }
 
     [Fact]
