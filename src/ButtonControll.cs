@@ -11,10 +11,10 @@ public class ButtonControll : MonoBehaviour
 	public tk2dUIItem BackTitle;
     public tk2dSprite Car;
     /// <summary>
-    /// Lane index of the car; moves target x = i * 2, so lanes -1, 0 and 1 sit at x = -2, 0 and 2.
+    /// Lane index of the car; moves target x = lane * 2, so lanes -1, 0 and 1 sit at x = -2, 0 and 2.
     /// It is static so CarControll can reset it to 0 on revive.
     /// </summary>
-    public static int i;
+    public static int lane;
     /// <summary>
     /// Score. It is static because ObstructionManager reads it to pick the spawn rate.
     /// </summary>
@@ -52,7 +52,7 @@ public class ButtonControll : MonoBehaviour
     }
     void Start()
     {
-        i = 0;
+        lane = 0;
         Grade = 0;
         time = 0;
         IsJump = false;
@@ -134,7 +134,7 @@ public class ButtonControll : MonoBehaviour
         {
 			EffectMusicController.Instance.Play(MoveMusic);
             // Unity's Vector3 == compares within a small tolerance. When it matches here, the car
-            // is moved to its current spot and i is left unchanged.
+            // is moved to its current spot and lane is left unchanged.
             if (leftgrass.GetComponent<tk2dSprite>().spriteId == 21 && Car.gameObject.transform.position == new Vector3(-2, -2, -2))
             {
                 iTween.MoveTo(Car.gameObject, new Vector3(-2, -2, -2), 0.01f);
@@ -142,8 +142,8 @@ public class ButtonControll : MonoBehaviour
             }
             else
             {
-                i -= 1;
-                iTween.MoveTo(Car.gameObject, new Vector3(i * 2, -2, -2), 0.01f);
+                lane -= 1;
+                iTween.MoveTo(Car.gameObject, new Vector3(lane * 2, -2, -2), 0.01f);
             }
 
 
@@ -164,8 +164,8 @@ public class ButtonControll : MonoBehaviour
             {
                 
 
-                i += 1;
-                iTween.MoveTo(Car.gameObject, new Vector3(i * 2, -2, -2), 0.01f);
+                lane += 1;
+                iTween.MoveTo(Car.gameObject, new Vector3(lane * 2, -2, -2), 0.01f);
             }
 
 

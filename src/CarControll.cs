@@ -211,7 +211,7 @@ public class CarControll : MonoBehaviour
             StartCoroutine(luohaifuhuo());
         }
         // Matches the revived car's x = 0, so the next lane move starts from the centre.
-        ButtonControll.i = 0;
+        ButtonControll.lane = 0;
     }
     //复活按钮控制
     //复活金额为100
