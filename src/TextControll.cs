@@ -16,12 +16,11 @@ public class TextControll : MonoBehaviour {
 	void Start () {
         // Fills the static table read by Update; PlayerPrefs.GetInt returns 0 for a missing key,
         // so a first session starts with three zeros.
-        List<int> top = new List<int>();
+        top = new List<int>();
         top.Add(PlayerPrefs.GetInt("top1"));
         top.Add(PlayerPrefs.GetInt("top2"));
 
         top.Add(PlayerPrefs.GetInt("top3"));
-        TextControll.top = top;
     }
 
     void Update()

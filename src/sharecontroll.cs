@@ -4,9 +4,7 @@ public class sharecontroll : MonoBehaviour {
 
     public void ShareGame()
     {
-        string str = null;
-        str = "#高速跃动# 这是一款能让你得到充分刺激与愉悦的一款小游戏";
-        EasySDK.CallShare(str);
+        EasySDK.CallShare("#高速跃动# 这是一款能让你得到充分刺激与愉悦的一款小游戏");
     }
 
     public void ShareGame2()
