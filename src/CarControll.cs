@@ -37,8 +37,8 @@ public class CarControll : MonoBehaviour
     void Awake()
     {
         
-			iTween.ScaleTo(nullgameobject.gameObject,new Vector3(2f,2f,0),1f);
-			iTween.MoveFrom(nullgameobject.gameObject,new Vector3(2,2,-1),1f);
+			iTween.ScaleTo(nullgameobject,new Vector3(2f,2f,0),1f);
+			iTween.MoveFrom(nullgameobject,new Vector3(2,2,-1),1f);
 			
 			
 		

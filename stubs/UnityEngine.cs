@@ -145,7 +145,6 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public Transform transform;
-        public GameObject gameObject { get { return this; } }
         internal bool activeSelf = true, kept;
         internal List<Component> components = new List<Component>();
 
